@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Gives the object a random starting orientation, each axis drawn independently.
+/// </summary>
+public class CFX_Demo_RandomDir : MonoBehaviour
+{
+	public Vector3 min = new Vector3(0f, 0f, 0f);
+	public Vector3 max = new Vector3(0f, 360f, 0f);
+	
+	private void Start()
+	{					
+		transform.eulerAngles = new Vector3(		
+			Random.Range(min.x, max.x),
+			Random.Range(min.y, max.y), 
+			Random.Range(min.z, max.z)
+		);
+	}
+}
