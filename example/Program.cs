@@ -27,15 +27,14 @@ public static class Game {
 	}
 
 	/// <summary>Touches the on-screen object of that name (through the GUI camera in a level) and runs
-	/// the touch's two frames.</summary>
+	/// the touch's frames: Began, Ended, and the one after.</summary>
 	public static bool Tap(string name) {
 		Camera eye = Application.loadedLevel == 0 ? Camera.main : GameObject.Find("GUICamera").camera;
 		foreach (var o in Host.Objects.Where(o => o.name == name)) {
 			Vector3 p = eye.WorldToScreenPoint(o.transform.position);
 			if (p.z > 0 && p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height) {
 				Host.Touch(p);
-				Host.Frame(FrameTime);
-				Host.Frame(FrameTime);
+				for (int frame = 0; frame < 3; frame++) Host.Frame(FrameTime);
 				return true;
 			}
 		}
@@ -154,7 +153,7 @@ public static class Scenes {
 		globals.IconPivot = Make("IconPivot", new Vector3(-8, 4.5f, 0), levelMenu.MainGUI.transform).transform;
 		Column(levelMenu.MainGUI, 8, "Restart", "SelectLevel");
 		levelMenu.plane = Make("PausePlane", new Vector3(1000, 0, 0));
-		levelMenu.resume = Column(levelMenu.plane, 2, "Pause", "Resume", "MainMenu", "Shop", "QUAROLIX")[1].transform;
+		levelMenu.resume = Column(levelMenu.plane, 2, "Pause", "Resume", "SelectLevel", "MainMenu", "Shop", "QUAROLIX")[1].transform;
 		levelMenu.CompleteScreen = Make("CompleteScreen", new Vector3(1000, 0, 0));
 		var next = Column(levelMenu.CompleteScreen, 5, "Next", "Restart", "SelectLevel", "MainMenu", "Shop")[0];
 		next.SetActive(false);
