@@ -30,13 +30,13 @@ IEnumerator Start () {
 	// Update is called once per frame
 	void Update () {
 		if(!end && Ready){
-			// Grows uniformly at speed per second until s passes r.
+			// Grows uniformly at speed per second up to r.
 			s+=Time.deltaTime*speed;
-			transform.localScale = new Vector3(s,s,s);
 			if(s > r){
 			s = r;
 			end = true;
 			}
+			transform.localScale = new Vector3(s,s,s);
 		}
 	}
 }

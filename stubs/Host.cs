@@ -91,6 +91,7 @@ public static class Host {
 		for (owedTime += Time.deltaTime; owedTime >= Time.fixedDeltaTime; owedTime -= Time.fixedDeltaTime) {
 			Send("FixedUpdate");
 			Physics.Step();
+			RemoveDoomed();
 		}
 		Send("Update");
 		foreach (var r in routines.ToArray()) {
@@ -100,13 +101,19 @@ public static class Host {
 		Send("LateUpdate");
 		foreach (var r in All<Renderer>()) r.CheckVisible();
 		Send("OnGUI");
-		foreach (var o in doomed.ToArray()) Remove(o);
-		doomed.Clear();
+		RemoveDoomed();
 		var operation = loading;
 		if (operation != null && operation.progress < 0.9f) operation.progress = Math.Min(0.9f, operation.progress + 0.3f);
 		else if (operation != null && Load(operation.level)) (operation.isDone, operation.progress) = (true, 1);
 		if (levelToLoad >= 0) Load(levelToLoad);
 		levelToLoad = -1;
+	}
+
+	/// <summary>Destroys take effect at the end of the frame, or of the fixed step they were called in, so
+	/// that a removed body gets no further step.</summary>
+	static void RemoveDoomed() {
+		foreach (var o in doomed.ToArray()) Remove(o);
+		doomed.Clear();
 	}
 
 	internal static void LoadLevel(int index) => levelToLoad = index;
