@@ -35,8 +35,6 @@ public struct Vector3 {
 	internal static Vector3 Cross(Vector3 a, Vector3 b) =>
 		new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 	internal float this[int i] => i == 0 ? x : i == 1 ? y : z;
-
-	public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
 }
 
 public struct Quaternion {

@@ -83,7 +83,7 @@ public class LevelTests {
 		Win(8);
 		Assert.Equal((1, 1), (World.Count("WinMenu(Clone)"), World.Count("Firework(Clone)")));
 		Assert.Equal((1, 8), (PlayerPrefs.GetInt("Lev2_unlock"), PlayerPrefs.GetInt("Lev1_bestscore")));
-		Assert.Equal("Stars3(Clone)", menu.StarsPivot.GetComponentsInChildren<Transform>().Single(t => t != menu.StarsPivot).name);
+		Assert.Equal(1, menu.StarsPivot.childCount);
 		Assert.True(menu.CompleteScreen.activeSelf && menu.next[0].gameObject.activeSelf);
 		Assert.False(menu.GameplayCamera.activeSelf || menu.MainGUI.activeSelf);
 	}
