@@ -63,7 +63,7 @@ public class PlanetTests {
 	public void BadlyGroundedAnimalSitsOnTheGroundTurnsAndDiesAfterSixSeconds() {
 		World.Start(1);
 		GroundedPrefab().Africa = 2;
-		while (GameObject.Find("GroundedAnimal(Clone)") == null) Host.Frame();
+		while (GameObject.Find("GroundedAnimal(Clone)") == null && Time.time < 10) Host.Frame();
 		float landed = Time.time;
 		var animal = GameObject.Find("GroundedAnimal(Clone)").transform;
 		var ai = animal.GetComponentsInChildren<AnimalAI>().Single();
@@ -75,7 +75,7 @@ public class PlanetTests {
 		Assert.Equal(animal.position, marker.position);
 		Assert.True(animal.rigidbody.isKinematic);
 		Assert.True(ai.AddAngle == 0 || ai.transform.localRotation.y != 0);
-		while (animal) Host.Frame();
+		while (animal && Time.time < 30) Host.Frame();
 		Assert.InRange(Time.time - landed, 5.9f, 6.2f);
 		Assert.Equal((1, 1), (World.Count("flash(Clone)"), World.Count("DeadAudio(Clone)")));
 		Host.Frame();
