@@ -141,9 +141,10 @@ public static class Physics {
 	/// <summary>The nearest hit among colliders on the mask's layers; one the ray starts inside is passed over.</summary>
 	public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask = -1) {
 		hitInfo = new RaycastHit { distance = maxDistance };
+		direction = direction.normalized;
 		bool found = false;
 		foreach (var c in Host.All<Collider>())
-			if ((layerMask & 1 << c.gameObject.layer) != 0 && c.HasSize && c.Cast(origin, direction.normalized, out var hit) && hit.distance <= hitInfo.distance) {
+			if ((layerMask & 1 << c.gameObject.layer) != 0 && c.HasSize && c.Cast(origin, direction, out var hit) && hit.distance <= hitInfo.distance) {
 				hitInfo = hit;
 				found = true;
 			}
