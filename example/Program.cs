@@ -136,7 +136,7 @@ public static class Scenes {
 		flight.WaterFont = Effect("WaterFont");
 		flight.GroundFont = Effect("GroundFont");
 		(flight.SplashAudio, flight.HitAudio, flight.OtherHitAudio, flight.OutAudio) = (Sound("SplashAudio"), Sound("HitAudio"), Sound("OtherHitAudio"), Sound("OutAudio"));
-		flight.IconPrefab = Host.Prefab(Make("Icon"));
+		flight.IconPrefab = Prefab("Icon");
 
 		var levelMenu = Make("LevelMenu").AddComponent<LevelMenu>();
 		(levelMenu.GUIcamera, levelMenu.GameplayCamera, levelMenu.FlyCam) = (gui, gameplay, fly);
@@ -161,11 +161,11 @@ public static class Scenes {
 		levelMenu.Helpers = new[] { Page("Help") };
 		levelMenu.HelpersPage2 = new[] { Page("Helps") };
 		levelMenu.StarsPivot = Make("StarsPivot", new Vector3(1000, 4.5f, 0)).transform;
-		levelMenu.Stars = Enumerable.Range(0, 4).Select(i => Host.Prefab(Make("Stars" + i))).ToArray();
-		levelMenu.Firework_prefab = Host.Prefab(Make("Firework"));
+		levelMenu.Stars = Enumerable.Range(0, 4).Select(i => Prefab("Stars" + i)).ToArray();
+		levelMenu.Firework_prefab = Prefab("Firework");
 		levelMenu.Firework_position = Make("Firework_position", new Vector3(0, 10, 0)).transform;
-		levelMenu.WinMenu = Host.Prefab(Make("WinMenu"));
-		levelMenu.GameoverMenu = Host.Prefab(Make("GameoverMenu"));
+		levelMenu.WinMenu = Prefab("WinMenu");
+		levelMenu.GameoverMenu = Prefab("GameoverMenu");
 	}
 
 	/// <summary>A blank placeholder: a named object at a place local to its parent, if any.</summary>
@@ -175,6 +175,9 @@ public static class Scenes {
 		o.transform.localPosition = position;
 		return o;
 	}
+
+	/// <summary>A blank placeholder taken out of the scene as a prefab.</summary>
+	public static GameObject Prefab(string name) => Host.Prefab(Make(name));
 
 	static GameObject MakeCamera(string name, Vector3 position) {
 		var o = Make(name, position);

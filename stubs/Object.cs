@@ -21,7 +21,7 @@ public class Object {
 	public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
 		Host.Clone((GameObject)original, position, rotation);
 
-	/// <summary>Takes effect at the end of the frame.</summary>
+	/// <summary>Takes effect at the end of the frame, or of the fixed step it is called in.</summary>
 	public static void Destroy(Object obj) {
 		if (obj != null) Host.doomed.Add(obj);
 	}

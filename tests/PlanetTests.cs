@@ -100,7 +100,7 @@ public class PlanetTests {
 		meteor.AddComponent<Rigidbody>();
 		meteor.AddComponent<SphereCollider>();
 		var fly = meteor.AddComponent<MeteorFly>();
-		(fly.boom, fly.boomsound) = (World.Prefab("Boom"), World.Prefab("BoomSound"));
+		(fly.boom, fly.boomsound) = (Scenes.Prefab("Boom"), Scenes.Prefab("BoomSound"));
 		meteor.AddComponent<MeteorTail>().tail = Scenes.Make("Tail", default, meteor.transform).transform;
 		return Host.Prefab(meteor);
 	}
@@ -158,7 +158,7 @@ public class PlanetTests {
 		mine.AddComponent<Rigidbody>().velocity = velocity;
 		mine.AddComponent<SphereCollider>().radius = 0.3f;
 		var fly = mine.AddComponent<MineFly>();
-		(fly.onStart, fly.WaterFont, fly.OutAudio, fly.isFinal) = (World.Prefab("MineStart"), World.Prefab("MineSplash"), World.Prefab("MineOut"), final);
+		(fly.onStart, fly.WaterFont, fly.OutAudio, fly.isFinal) = (Scenes.Prefab("MineStart"), Scenes.Prefab("MineSplash"), Scenes.Prefab("MineOut"), final);
 		return fly;
 	}
 

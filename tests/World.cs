@@ -30,5 +30,4 @@ static class World {
 
 	public static int Count(string name) => Host.Objects.Count(o => o.name == name);
 	public static T Find<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
-	public static GameObject Prefab(string name) => Host.Prefab(Scenes.Make(name));
 }
