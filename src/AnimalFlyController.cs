@@ -37,6 +37,7 @@ public class AnimalFlyController : MonoBehaviour {
 		if (transform.position.y<Globals.Planet.position.y) {						
 			Instantiate (OutAudio, Camera.main.transform.position, Quaternion.identity);
 			Destroy(gameObject);
+			return;
 		}
 		
 		RaycastHit hit;

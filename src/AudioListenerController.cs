@@ -16,7 +16,7 @@ public class AudioListenerController : MonoBehaviour {
 			if(PlayerPrefs.HasKey("Sound")){
 				sound = PlayerPrefs.GetInt("Sound");
 			}
-			AudioListener.volume = sound*100;
+			AudioListener.volume = sound;
 		}
 	}
 	void Update () {
@@ -28,7 +28,7 @@ public class AudioListenerController : MonoBehaviour {
 				TM.text = sound.ToString();
 				}
 			}
-			AudioListener.volume = sound*100;
+			AudioListener.volume = sound;
 		}
 	}
 }

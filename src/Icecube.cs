@@ -12,6 +12,7 @@ t-=Time.deltaTime;
 	if(t<=0){
 Destroy(animal.gameObject);
 			Globals.LevelPoints--;
+			enabled = false;
 	}
 	}
 }

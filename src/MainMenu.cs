@@ -382,9 +382,8 @@ public class MainMenu : MonoBehaviour {
 	{
 		if(MenuItemController.Current == "preloader" && async != null)
 		{
-			// async.progress runs from 0 to 1, so the label shows a fraction such as "0.9 %", not
-			// a percentage.
-			float progressValue = async.progress;
+			// async.progress runs from 0 to 1; the label shows it as a whole percentage.
+			float progressValue = Mathf.Round(async.progress*100);
 			Loading.text = progressValue.ToString()+" %";
 		}
 	}

@@ -103,7 +103,7 @@ public class MenuTests {
 	[Fact]
 	public void SoundButtonsFlipSoundAndTheListenerFollows() {
 		var menu = Menu();
-		Assert.Equal(100, AudioListener.volume);
+		Assert.Equal(1, AudioListener.volume);
 		var display = Scenes.Make("SoundDisplay");
 		var listener = display.AddComponent<AudioListenerController>();
 		(listener.update, listener.TM) = (true, display.AddComponent<TextMesh>());
@@ -129,7 +129,7 @@ public class MenuTests {
 			Host.Frame();
 			shown.Add(menu.Loading.text);
 		}
-		Assert.Equal(new[] { "0.3 %", "0.6 %", "0.9 %" }, shown);
+		Assert.Equal(new[] { "30 %", "60 %", "90 %" }, shown);
 		Assert.Equal(5, Application.loadedLevel);
 	}
 

@@ -87,10 +87,10 @@ public class PlanetTests {
 		Host.Reset();
 		Globals.LevelPoints = 50;
 		var animal = Scenes.Make("FrozenAnimal");
-		animal.AddComponent<Icecube>().animal = animal;
+		Scenes.Make("Ice").AddComponent<Icecube>().animal = animal;
 		Game.Run(59.5f);
 		Assert.True(animal);
-		Game.Run(1);
+		Game.Run(2);
 		Assert.False(animal);
 		Assert.Equal(49, Globals.LevelPoints);
 	}
