@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 public class AnimalFlyController : MonoBehaviour {
 	public GameObject OnGroundAnimal;
@@ -15,7 +14,6 @@ public class AnimalFlyController : MonoBehaviour {
 	public GameObject flashGUI;	
 	public GameObject IconPrefab;
 	public Transform IconPivot;
-	static Dictionary<string,int> h;
 
 
 	void Start () {								
