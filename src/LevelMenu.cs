@@ -20,7 +20,7 @@ public class LevelMenu : MonoBehaviour {
 	/// Set once the win or game-over screen has been built, so Update does not instantiate it again
 	/// on every later frame.
 	/// </summary>
-	bool breakk;
+	bool endScreenShown;
 
 	public Transform resume;
 	public Transform [] next;
@@ -49,7 +49,7 @@ public class LevelMenu : MonoBehaviour {
 			}
 		}
 		HelpPageUpdate (HelpPage);
-		breakk = false;
+		endScreenShown = false;
 		CompleteScreen.gameObject.SetActive (false);
 		FlyCam.SetActive (false);
 		// Scene 12 has no next level. Scene 4 also needs "chapter23" set to 1 before Next is
@@ -110,7 +110,7 @@ public class LevelMenu : MonoBehaviour {
 		}
 
 
-		if(Globals.isLeverComplete == true && breakk == false){
+		if(Globals.isLeverComplete == true && endScreenShown == false){
 						Instantiate(WinMenu,Firework_position.position, Quaternion.identity);
 						if(Application.loadedLevel != 12){
 						string value = "Lev" + (Application.loadedLevel + 1).ToString () + "_unlock";
@@ -142,12 +142,12 @@ public class LevelMenu : MonoBehaviour {
 						}
 				}
 						ShowCompleteScreen ();
-						breakk = true;
+						endScreenShown = true;
 				} else {
-					if(Globals.isGameOver == true && breakk == false){
+					if(Globals.isGameOver == true && endScreenShown == false){
 					Instantiate (GameoverMenu, Firework_position.position, Quaternion.identity);
 					ShowCompleteScreen ();
-					breakk = true;
+					endScreenShown = true;
 			}
 				}
 		
