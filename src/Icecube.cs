@@ -10,7 +10,7 @@ public GameObject animal;
 	void Update () {
 t-=Time.deltaTime;
 	if(t<=0){
-Destroy(animal.gameObject);
+Destroy(animal);
 			Globals.LevelPoints--;
 			enabled = false;
 	}

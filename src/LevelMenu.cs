@@ -50,7 +50,7 @@ public class LevelMenu : MonoBehaviour {
 		}
 		HelpPageUpdate (HelpPage);
 		endScreenShown = false;
-		CompleteScreen.gameObject.SetActive (false);
+		CompleteScreen.SetActive (false);
 		FlyCam.SetActive (false);
 		// Scene 12 has no next level. Scene 4 also needs "chapter23" set to 1 before Next is
 		// shown, so the chapter after it stays gated.
@@ -95,16 +95,16 @@ public class LevelMenu : MonoBehaviour {
 		if (Globals.isPause) {
 			GUIcamera.tag = "MainCamera";
 			GameplayCamera.tag = "Untagged";
-			plane.gameObject.SetActive (true);
-			Shkala.gameObject.SetActive (false);
-			menu.gameObject.SetActive (false);
+			plane.SetActive (true);
+			Shkala.SetActive (false);
+			menu.SetActive (false);
 			MainGUI.SetActive(false);
 				} else {
 			GUIcamera.tag = "Untagged";
 			GameplayCamera.tag = "MainCamera";
-			plane.gameObject.SetActive (false);
-			Shkala.gameObject.SetActive (true);
-			menu.gameObject.SetActive (true);
+			plane.SetActive (false);
+			Shkala.SetActive (true);
+			menu.SetActive (true);
 			MainGUI.SetActive(true);
 				}
 		}
@@ -284,7 +284,7 @@ public class LevelMenu : MonoBehaviour {
 	void GetStars (GameObject star) {
 		GameObject NewStar =
 			Instantiate (star, StarsPivot.position + new Vector3 (0, 2, 0), Quaternion.identity) as GameObject;
-		NewStar.transform.parent = 	StarsPivot.transform;
+		NewStar.transform.parent = 	StarsPivot;
 		NewStar.transform.localScale *= 2;
 		Debug.Log ("GetStars() OK");
 
@@ -345,8 +345,8 @@ public class LevelMenu : MonoBehaviour {
 		}
 		GUIcamera.tag = "MainCamera";
 		GameplayCamera.tag = "Untagged";
-		CompleteScreen.gameObject.SetActive (true);
-		Shkala.gameObject.SetActive (false);
+		CompleteScreen.SetActive (true);
+		Shkala.SetActive (false);
 		// The fly camera replaces the gameplay camera under the end screen.
 		FlyCam.SetActive (true);
 		GameplayCamera.SetActive (false);

@@ -11,6 +11,6 @@ public class MeteorTail : MonoBehaviour {
 		// Stretches the tail to speed/10, clamped to 1 to 1.5: 12 gives 1.2 and 30 gives 1.5.
 		AddScale = rigidbody.velocity.magnitude/10;
 		AddScale = Mathf.Clamp(AddScale,1f,1.5f);
-		tail.transform.localScale = new Vector3(AddScale,1,1);
+		tail.localScale = new Vector3(AddScale,1,1);
 	}
 }

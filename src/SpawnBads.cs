@@ -22,7 +22,7 @@ public float MaxScale = 1;
 			Vector3 WPlColl = transform.TransformDirection(PlColl);
 			  
 			GameObject go = Instantiate(prefab, transform.position+WPlColl,Quaternion.identity) as GameObject;
-			go.transform.parent = transform.gameObject.transform;
+			go.transform.parent = transform;
 			// The prefab must have ItemAllign. Its Start waits until Planet is set here.
 			go.GetComponent<ItemAllign>().Planet = Planet;
 			go.GetComponent<ItemAllign>().r = MaxScale;
