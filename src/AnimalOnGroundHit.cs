@@ -15,7 +15,7 @@ public class AnimalOnGroundHit : MonoBehaviour {
         // Starts 10 units outward and casts 30 inward, reaching 20 below the current position.
         if (Physics.Raycast(transform.position + 10 * normal, Globals.Planet.position - transform.position, out hit, 30))
         {
-            transform.rotation = Quaternion.FromToRotation (Vector3.up, hit.normal);; 
+            transform.rotation = Quaternion.FromToRotation (Vector3.up, hit.normal); 
 			// Places the object one unit above the surface at first.
 			transform.position = hit.point + hit.normal;	
 			// When the flag is set, any hit outside layer 10 removes the object.

@@ -229,7 +229,7 @@ public class LevelMenu : MonoBehaviour {
 	string GetName()
 	{
 		Ray r = GUIcamera.camera.ScreenPointToRay(Input.GetTouch(0).position);
-		RaycastHit hit = new RaycastHit();	
+		RaycastHit hit;	
 		if(Physics.Raycast(r, out hit))
 			return hit.transform.name;
 		return null;

@@ -459,7 +459,7 @@ public class MainMenu : MonoBehaviour {
 		// Uses the mouse position, which Unity fills from the first touch on mobile, and only hits
 		// within 100 units.
 		Ray r = Camera.main.ScreenPointToRay(Input.mousePosition);
-		RaycastHit hit = new RaycastHit();
+		RaycastHit hit;
 		if (Physics.Raycast(r, out hit, 100.0f))
 			return hit.transform.name;
 		return null;

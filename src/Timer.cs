@@ -12,7 +12,7 @@ public class Timer : MonoBehaviour {
 	void Update () {
 		if(!Globals.isPause&&isEnabled){
 			// Counts at half speed, so 60 lasts 120 seconds. Pause halts it.
-			t-=(Time.deltaTime)/2;
+			t-=Time.deltaTime/2;
 		}
 		if(t <= 0){
 			// At zero the level is marked complete and the time is held at 0.
