@@ -73,10 +73,10 @@ public class AnimalFlyController : MonoBehaviour {
 		}		
 	}
 	
-	void ParticleSpawn (GameObject prefab, Vector3 col,string Cont) {
+	void ParticleSpawn (GameObject prefab, Vector3 normal,string Cont) {
 		// The effect's up axis follows the surface normal, and parenting it to the planet makes it
 		// rotate with the planet.
-		GameObject tg = Instantiate (prefab, transform.position , Quaternion.FromToRotation(Vector3.up, col)) as GameObject;
+		GameObject tg = Instantiate (prefab, transform.position , Quaternion.FromToRotation(Vector3.up, normal)) as GameObject;
 		tg.transform.parent = Globals.Planet;
 		
 		// Only grounded animals receive a continent. A non-empty Cont requires an AnimalCondition

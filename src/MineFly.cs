@@ -38,9 +38,9 @@ void Awake(){
 			}
 		}
 		
-		void ParticleSpawn(GameObject prefab, Vector3 col){
+		void ParticleSpawn(GameObject prefab, Vector3 normal){
 			// Effects are parented to the planet so they move with it.
-			GameObject go = Instantiate(prefab, transform.position, Quaternion.FromToRotation(Vector3.up, col)) as GameObject; 
+			GameObject go = Instantiate(prefab, transform.position, Quaternion.FromToRotation(Vector3.up, normal)) as GameObject; 
 			go.transform.parent = Globals.Planet;
 		}
 		

@@ -18,10 +18,10 @@ public float MaxScale = 1;
 		if(transform.childCount == 0){
 			// Random offset on the local XY plane, for example -5 to 5 when x is 10, turned into a
 			// world direction.
-			Vector3 PlColl = new Vector3(Random.Range(-x/2, x/2), Random.Range(-y/2, y/2), 0);
-			Vector3 WPlColl = transform.TransformDirection(PlColl);
+			Vector3 localOffset = new Vector3(Random.Range(-x/2, x/2), Random.Range(-y/2, y/2), 0);
+			Vector3 worldOffset = transform.TransformDirection(localOffset);
 			  
-			GameObject go = Instantiate(prefab, transform.position+WPlColl,Quaternion.identity) as GameObject;
+			GameObject go = Instantiate(prefab, transform.position+worldOffset,Quaternion.identity) as GameObject;
 			go.transform.parent = transform;
 			// The prefab must have ItemAllign. Its Start waits until Planet is set here.
 			go.GetComponent<ItemAllign>().Planet = Planet;
