@@ -40,7 +40,6 @@ public sealed class GameObject : Object {
 	public int layer;
 	public bool activeSelf { get; internal set; } = true;
 	public Transform transform { get; }
-	public GameObject gameObject => this;
 
 	public GameObject(string name) {
 		this.name = name;
